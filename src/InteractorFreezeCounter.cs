@@ -141,7 +141,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                 // other three colours must match exactly.
                                 if (item.GetBaseItem().Name.ToLower() == "es_score_r")
                                 {
-                                    foreach (RoomUser User in Item.GetRoom().UserList2)
+                                    foreach (RoomUser User in Item.GetRoom().UserList)
                                     {
                                         if (User.GetClient().GetHabbo().frzTeam == 1)
                                         {
@@ -158,7 +158,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                 }
                                 if (item.GetBaseItem().Name == "es_score_g")
                                 {
-                                    foreach (RoomUser User in Item.GetRoom().UserList2)
+                                    foreach (RoomUser User in Item.GetRoom().UserList)
                                     {
                                         if (User.GetClient().GetHabbo().frzTeam == 2)
                                         {
@@ -173,7 +173,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                 }
                                 if (item.GetBaseItem().Name == "es_score_b")
                                 {
-                                    foreach (RoomUser User in Item.GetRoom().UserList2)
+                                    foreach (RoomUser User in Item.GetRoom().UserList)
                                     {
                                         if (User.GetClient().GetHabbo().frzTeam == 3)
                                         {
@@ -188,7 +188,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                 }
                                 if (item.GetBaseItem().Name == "es_score_y")
                                 {
-                                    foreach (RoomUser User in Item.GetRoom().UserList2)
+                                    foreach (RoomUser User in Item.GetRoom().UserList)
                                     {
                                         if (User.GetClient().GetHabbo().frzTeam == 4)
                                         {

@@ -230,7 +230,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                         }
                     }
                 }
-                foreach (RoomUser User2 in Item.GetRoom().UserList2)
+                foreach (RoomUser User2 in Item.GetRoom().UserList)
                 {
                     if (User2.X == Item2.GetX && User2.Y == Item2.GetY)
                     {
