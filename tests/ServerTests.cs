@@ -10,11 +10,11 @@ namespace DorriVo.Tests
         [Fact]
         public void PlayerEntersWalksPlacesAndUsesItems()
         {
-            TestPlayer.Sql("REPLACE INTO users (id, username) VALUES (11, 'ada'), (12, 'bob')");
+            TestPlayer.Sql("REPLACE INTO users (id, username) VALUES (11, 'ada'), (12, 'ben')");
             TestPlayer.Sql("REPLACE INTO rooms (id, owner_id) VALUES (1, 11), (2, 11)");
             TestPlayer.Sql("REPLACE INTO items (id, user_id, room_id, base_item, x, y, extra_data) VALUES (101, 11, 0, 8, 0, 0, ''), (102, 11, 1, 37, 1, 1, ''), (103, 12, 0, 8, 0, 0, '')");
             using (TestPlayer Ada = new TestPlayer("ada"))
-            using (TestPlayer Bob = new TestPlayer("bob"))
+            using (TestPlayer Ben = new TestPlayer("ben"))
             {
                 Room Room = Ada.Enter(1);
                 string Id = WireEncoding.EncodeInt32(Ada.User.VirtualId);
@@ -32,11 +32,11 @@ namespace DorriVo.Tests
                 Ada.Send(4, 102, 0);
                 Assert.Equal("HQAHYwKRY", Ada.Next(651));
 
-                // Bob is no owner: he can neither place his counter nor set Ada's.
-                Bob.Enter(1);
-                Bob.Send(5, 103, 1, 1);
-                Bob.Send(4, 101, 2);
-                Assert.Null(Bob.Next(88, null, 500));
+                // Ben is no owner: he can neither place his counter nor set Ada's.
+                Ben.Enter(1);
+                Ben.Send(5, 103, 1, 1);
+                Ben.Send(4, 101, 2);
+                Assert.Null(Ben.Next(88, null, 500));
                 Assert.False(Room.FloorItems.ContainsKey(103));
 
                 Ada.Enter(2);
@@ -45,8 +45,8 @@ namespace DorriVo.Tests
                 Assert.Null(Ada.Next(88, null, 500));
                 Assert.Equal("30", Room.FloorItems[101].ExtraData);
 
-                Bob.Dispose();
-                TestPlayer.WaitFor(() => Room.GetRoomUserByHabbo("bob") == null);
+                Ben.Dispose();
+                TestPlayer.WaitFor(() => Room.GetRoomUserByHabbo("ben") == null);
             }
         }
 
