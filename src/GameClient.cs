@@ -182,7 +182,7 @@ namespace DorriVo.HabboHotel.GameClients
             {
                 dbClient.AddParamWithValue("id", ItemId);
                 dbClient.AddParamWithValue("user_id", Habbo.Id);
-                DataRow Row = dbClient.query_assoc("SELECT " + RoomManager.ItemColumns + " WHERE items.id = @id AND items.user_id = @user_id AND items.room_id = 0");
+                DataRow Row = dbClient.query_assoc(RoomManager.ItemQuery + " WHERE items.id = @id AND items.user_id = @user_id AND items.room_id = 0");
                 if (Row == null)
                 {
                     return;

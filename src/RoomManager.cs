@@ -11,7 +11,7 @@ namespace DorriVo.HabboHotel.Rooms
     /// </summary>
     internal class RoomManager
     {
-        internal const string ItemColumns = "items.id, items.x, items.y, items.extra_data, base_items.name, base_items.sprite_id, base_items.interaction_type FROM items JOIN base_items ON base_items.id = items.base_item";
+        internal const string ItemQuery = "SELECT items.id, items.x, items.y, items.extra_data, base_items.name, base_items.sprite_id, base_items.interaction_type FROM items JOIN base_items ON base_items.id = items.base_item";
 
         private readonly Dictionary<uint, Room> Rooms = new Dictionary<uint, Room>();
 
@@ -37,7 +37,7 @@ namespace DorriVo.HabboHotel.Rooms
                     }
                     Room = new Room(RoomId, Convert.ToUInt32(Row["owner_id"]));
                     dbClient.AddParamWithValue("room_id", RoomId);
-                    foreach (DataRow ItemRow in dbClient.ReadDataTable("SELECT " + ItemColumns + " WHERE items.room_id = @room_id").Rows)
+                    foreach (DataRow ItemRow in dbClient.ReadDataTable(ItemQuery + " WHERE items.room_id = @room_id").Rows)
                     {
                         RoomItem Item = ReadItem(ItemRow, Room, Convert.ToInt32(ItemRow["x"]), Convert.ToInt32(ItemRow["y"]));
                         Room.FloorItems[Item.Id] = Item;

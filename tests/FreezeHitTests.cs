@@ -7,6 +7,23 @@ namespace DorriVo.Tests
 {
     public class FreezeHitTests
     {
+        /// <summary>
+        /// Puts the attacker on red at 2,2, next to the tile at 3,2, and the victim on green on
+        /// the tile at 4,2, in a running round.
+        /// </summary>
+        private static Room StartRound(TestPlayer Attacker, TestPlayer Victim, uint RoomId)
+        {
+            Room Room = Attacker.Enter(RoomId);
+            Victim.Enter(RoomId);
+            Attacker.User.GetClient().GetHabbo().frzTeam = 1;
+            Victim.User.GetClient().GetHabbo().frzTeam = 2;
+            Room.frzTimer = true;
+            Attacker.Send(3, 2, 2);
+            Victim.Send(3, 4, 2);
+            TestPlayer.WaitFor(() => Victim.User.X == 4);
+            return Room;
+        }
+
         [Fact]
         public void HitTakesTenFreezesThenShields()
         {
@@ -16,15 +33,8 @@ namespace DorriVo.Tests
             using (TestPlayer Jon = new TestPlayer("jon"))
             using (TestPlayer Kim = new TestPlayer("kim"))
             {
-                Room Room = Jon.Enter(7);
-                Kim.Enter(7);
+                Room Room = StartRound(Jon, Kim, 7);
                 Habbo Victim = Kim.User.GetClient().GetHabbo();
-                Jon.User.GetClient().GetHabbo().frzTeam = 1;
-                Victim.frzTeam = 2;
-                Room.frzTimer = true;
-                Jon.Send(3, 2, 2);
-                Kim.Send(3, 4, 2);
-                TestPlayer.WaitFor(() => Kim.User.X == 4);
                 Jon.Send(4, 701, 0);
 
                 string Id = WireEncoding.EncodeInt32(Kim.User.VirtualId);
@@ -50,18 +60,11 @@ namespace DorriVo.Tests
             using (TestPlayer Lea = new TestPlayer("lea"))
             using (TestPlayer Max = new TestPlayer("max"))
             {
-                Room Room = Lea.Enter(8);
-                Max.Enter(8);
+                Room Room = StartRound(Lea, Max, 8);
                 Habbo Victim = Max.User.GetClient().GetHabbo();
-                Lea.User.GetClient().GetHabbo().frzTeam = 1;
-                Victim.frzTeam = 2;
                 Victim.frzLives = 1;
                 Victim.frzRange = 5;
                 Victim.frzBall = 2;
-                Room.frzTimer = true;
-                Lea.Send(3, 2, 2);
-                Max.Send(3, 4, 2);
-                TestPlayer.WaitFor(() => Max.User.X == 4);
                 Lea.Send(4, 801, 0);
 
                 Assert.NotNull(Lea.Next(34, WireEncoding.EncodeInt32(Max.User.VirtualId) + "QBQB"));
