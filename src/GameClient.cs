@@ -192,13 +192,13 @@ namespace DorriVo.HabboHotel.GameClients
                 {
                     Item.Interactor.OnPlace(this, Item);
                 }
-                User.GetRoom().FloorItems[Item.Id] = Item;
                 dbClient.AddParamWithValue("id", ItemId);
                 dbClient.AddParamWithValue("room_id", User.GetRoom().RoomId);
                 dbClient.AddParamWithValue("x", X);
                 dbClient.AddParamWithValue("y", Y);
                 dbClient.AddParamWithValue("extra_data", Item.ExtraData);
                 dbClient.ExecuteQuery("UPDATE items SET room_id = @room_id, x = @x, y = @y, extra_data = @extra_data WHERE id = @id");
+                User.GetRoom().FloorItems[Item.Id] = Item;
             }
         }
     }

@@ -41,7 +41,7 @@ namespace DorriVo.Tests
                 Assert.NotNull(Kim.Next(485, Id + "PC"));
                 Assert.Equal("20", Room.FloorItems[703].ExtraData);
                 Assert.True(Victim.frzFrozen);
-                Assert.False(Kim.User.CanWalk);
+                TestPlayer.WaitFor(() => !Kim.User.CanWalk);
                 Kim.Send(3, 8, 8);
                 Assert.NotNull(Kim.Next(485, Id + "RL"));
                 Assert.True(Victim.frzShield);
@@ -69,7 +69,7 @@ namespace DorriVo.Tests
 
                 Assert.NotNull(Lea.Next(34, WireEncoding.EncodeInt32(Max.User.VirtualId) + "QBQB"));
                 Assert.Equal(WireEncoding.EncodeInt32(Lea.User.VirtualId), Lea.Next(481));
-                Assert.False(Room.frzTimer);
+                TestPlayer.WaitFor(() => !Room.frzTimer);
                 Assert.Equal("0 3 3 1 0", Victim.frzTeam + " " + Victim.frzRange + " " + Victim.frzLives + " " + Victim.frzBalls + " " + Victim.frzBall);
             }
         }
