@@ -2,6 +2,7 @@
 // typed or piped on standard input, one a line, as the client messages the server reads, and
 // prints each message that the server sends as its header number and body.
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -29,7 +30,8 @@ namespace DorriVo.Stubs
                 switch (Words.Length > 0 ? Words[0] : "")
                 {
                     case "login":
-                        Send(1, Base64Encoding.Encode(Encoding.UTF8.GetByteCount(Words[1]), 2) + Words[1]);
+                        string Name = Words.Length > 1 ? Words[1] : "";
+                        Send(1, Base64Encoding.Encode(Encoding.UTF8.GetByteCount(Name), 2) + Name);
                         break;
                     case "room":
                         Send(2, Words[1]);
@@ -69,15 +71,22 @@ namespace DorriVo.Stubs
             }
             byte[] Body = Encoding.UTF8.GetBytes(Message.ToString());
             byte[] Data = Encoding.UTF8.GetBytes(Base64Encoding.Encode(Body.Length, 3));
-            Stream.Write(Data, 0, Data.Length);
-            Stream.Write(Body, 0, Body.Length);
+            try
+            {
+                Stream.Write(Data, 0, Data.Length);
+                Stream.Write(Body, 0, Body.Length);
+            }
+            catch (IOException)
+            {
+                Closed();
+            }
         }
 
         private static void Print()
         {
             StringBuilder Message = new StringBuilder();
             int b;
-            while ((b = Stream.ReadByte()) >= 0)
+            while ((b = Read()) >= 0)
             {
                 if (b != 1)
                 {
@@ -88,8 +97,34 @@ namespace DorriVo.Stubs
                 Message.Clear();
                 Console.WriteLine(Base64Encoding.Decode(Encoding.ASCII.GetBytes(Text.Substring(0, 2)), 0, 2) + " " + Text.Substring(2));
             }
-            Console.WriteLine("(connection closed)");
-            Environment.Exit(0);
+            Closed();
+        }
+
+        /// <summary>
+        /// Reads a byte, or -1 once the server has closed or reset the connection.
+        /// </summary>
+        private static int Read()
+        {
+            try
+            {
+                return Stream.ReadByte();
+            }
+            catch (IOException)
+            {
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// The server closed or reset the connection: says so once and ends the stand-in.
+        /// </summary>
+        private static void Closed()
+        {
+            lock (Stream)
+            {
+                Console.WriteLine("(connection closed)");
+                Environment.Exit(0);
+            }
         }
     }
 }
