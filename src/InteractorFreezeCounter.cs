@@ -91,6 +91,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                     }
                     else
                     {
+                        int Round = Interlocked.Increment(ref Item.GetRoom().frzRound);
                         Item.GetRoom().frzTimer = true;
                         // The round runs on a pool thread because the countdown sleeps one second
                         // per tick for up to 600 ticks, which must not block the caller.
@@ -204,8 +205,9 @@ namespace DorriVo.HabboHotel.Items.Interactors
                             }
                             // Counts down one step per second while the round flag stays set.
                             // Reaching 0 ends the round by clearing frzTimer; an external stop or
-                            // the last-team check in the tile interactor also ends the loop.
-                            while (Item.GetRoom().frzTimer)
+                            // the last-team check in the tile interactor also ends the loop, and so
+                            // does a newer round's start, which counts up frzRound.
+                            while (Item.GetRoom().frzTimer && Item.GetRoom().frzRound == Round)
                             {
                                 if (int.Parse(Item.ExtraData) > 0)
                                 {

@@ -17,6 +17,7 @@ namespace DorriVo.HabboHotel.Rooms
         internal readonly uint RoomId;
         internal readonly uint OwnerId;
         internal volatile bool frzTimer;
+        internal int frzRound;
         internal readonly ConcurrentDictionary<uint, RoomItem> FloorItems = new ConcurrentDictionary<uint, RoomItem>();
         private readonly ConcurrentDictionary<int, RoomUser> Users = new ConcurrentDictionary<int, RoomUser>();
         private int VirtualIdCounter;

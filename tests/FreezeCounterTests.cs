@@ -1,4 +1,6 @@
+using System.Diagnostics;
 using DorriVo.HabboHotel.Rooms;
+using DorriVo.Util;
 using Xunit;
 
 namespace DorriVo.Tests
@@ -60,6 +62,18 @@ namespace DorriVo.Tests
                 Assert.Equal("20", Room.FloorItems[403].ExtraData);
                 Assert.Equal("0", Room.FloorItems[404].ExtraData);
                 Assert.Equal("0", Room.FloorItems[405].ExtraData);
+
+                // Stopped and started again at once, the round still counts one step a second.
+                Room.FloorItems[401].ExtraData = "10";
+                Gus.User.GetClient().GetHabbo().frzLives = 1;
+                Eve.Send(4, 401, 1);
+                Assert.NotNull(Eve.Next(88, WireEncoding.EncodeInt32(402) + "40\u0002"));
+                Stopwatch Clock = Stopwatch.StartNew();
+                Eve.Send(4, 401, 1);
+                Eve.Send(4, 401, 1);
+                Assert.NotNull(Eve.Next(88, WireEncoding.EncodeInt32(401) + "6\u0002"));
+                Assert.True(Clock.Elapsed.TotalSeconds > 2.5);
+                Eve.Send(4, 401, 1);
             }
         }
     }
