@@ -49,10 +49,10 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                 {
                                     // One ball is spent while the blast is in flight and returned
                                     // at the end, so a player with frzBalls 1 can have only one
-                                    // blast pending at a time.
-                                    if (Session.GetHabbo().frzBalls > 0)
+                                    // blast pending at a time. Taking it is one step, so two quick
+                                    // clicks cannot both take the same ball.
+                                    if (Interlocked.Decrement(ref Session.GetHabbo().frzBalls) >= 0)
                                     {
-                                        Session.GetHabbo().frzBalls--;
                                         // "1000" is the tile's launched state, shown for the
                                         // two-second fuse before the centre tile freezes.
                                         Item.ExtraData = "1000";
@@ -160,8 +160,18 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                             }
                                             User.GetClient().GetHabbo().frzBall = 0;
                                         }
-                                        // Gives back the ball spent at the start of this blast.
-                                        Session.GetHabbo().frzBalls++;
+                                        // Gives back the ball spent at the start of this blast,
+                                        // unless an elimination during it has already reset the
+                                        // player's balls and team.
+                                        if (Session.GetHabbo().frzTeam != 0)
+                                        {
+                                            Interlocked.Increment(ref Session.GetHabbo().frzBalls);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        // No ball was held: the one taken above is put back.
+                                        Interlocked.Increment(ref Session.GetHabbo().frzBalls);
                                     }
                                 });
                             }
@@ -234,9 +244,9 @@ namespace DorriVo.HabboHotel.Items.Interactors
                 {
                     if (User2.X == Item2.GetX && User2.Y == Item2.GetY)
                     {
-                        // Shielded players are skipped, which makes the shield window after a
-                        // freeze protect against an immediate second hit.
-                        if (!User2.GetClient().GetHabbo().frzShield)
+                        // Frozen and shielded players are skipped, which makes the freeze and the
+                        // shield window after it protect against a second hit.
+                        if (!User2.GetClient().GetHabbo().frzShield && !User2.GetClient().GetHabbo().frzFrozen)
                         {
                             if (Item.GetRoom().frzTimer)
                             {
@@ -249,55 +259,68 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                     {
                                         // The hit player's team loses 10 points straight away,
                                         // before the freeze starts; an empty board counts as 0.
-                                        // Scores can go negative.
+                                        // Scores can go negative. The board is locked while it
+                                        // changes, so two players hit at once both count.
                                         foreach (RoomItem item in Item.GetRoom().FloorItems.Values)
                                         {
                                             if (User2.GetClient().GetHabbo().frzTeam == 1)
                                             {
                                                 if (item.GetBaseItem().Name == "es_score_r")
                                                 {
-                                                    if (item.ExtraData == "")
+                                                    lock (item)
                                                     {
-                                                        item.ExtraData = "0";
+                                                        if (item.ExtraData == "")
+                                                        {
+                                                            item.ExtraData = "0";
+                                                        }
+                                                        item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
+                                                        item.UpdateState(false, true);
                                                     }
-                                                    item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
-                                                    item.UpdateState(false, true);
                                                 }
                                             }
                                             if (User2.GetClient().GetHabbo().frzTeam == 2)
                                             {
                                                 if (item.GetBaseItem().Name == "es_score_g")
                                                 {
-                                                    if (item.ExtraData == "")
+                                                    lock (item)
                                                     {
-                                                        item.ExtraData = "0";
+                                                        if (item.ExtraData == "")
+                                                        {
+                                                            item.ExtraData = "0";
+                                                        }
+                                                        item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
+                                                        item.UpdateState(false, true);
                                                     }
-                                                    item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
-                                                    item.UpdateState(false, true);
                                                 }
                                             }
                                             if (User2.GetClient().GetHabbo().frzTeam == 3)
                                             {
                                                 if (item.GetBaseItem().Name == "es_score_b")
                                                 {
-                                                    if (item.ExtraData == "")
+                                                    lock (item)
                                                     {
-                                                        item.ExtraData = "0";
+                                                        if (item.ExtraData == "")
+                                                        {
+                                                            item.ExtraData = "0";
+                                                        }
+                                                        item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
+                                                        item.UpdateState(false, true);
                                                     }
-                                                    item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
-                                                    item.UpdateState(false, true);
                                                 }
                                             }
                                             if (User2.GetClient().GetHabbo().frzTeam == 4)
                                             {
                                                 if (item.GetBaseItem().Name == "es_score_y")
                                                 {
-                                                    if (item.ExtraData == "")
+                                                    lock (item)
                                                     {
-                                                        item.ExtraData = "0";
+                                                        if (item.ExtraData == "")
+                                                        {
+                                                            item.ExtraData = "0";
+                                                        }
+                                                        item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
+                                                        item.UpdateState(false, true);
                                                     }
-                                                    item.ExtraData = (int.Parse(item.ExtraData) - 10).ToString();
-                                                    item.UpdateState(false, true);
                                                 }
                                             }
                                         }

@@ -41,9 +41,13 @@ namespace DorriVo.Tests
                 Assert.NotNull(Kim.Next(485, Id + "PC"));
                 Assert.Equal("20", Room.FloorItems[703].ExtraData);
                 Assert.True(Victim.frzFrozen);
+                // A second blast during the freeze neither takes more points nor freezes again.
+                TestPlayer.WaitFor(() => Jon.User.GetClient().GetHabbo().frzBalls == 1);
+                Jon.Send(4, 701, 0);
                 TestPlayer.WaitFor(() => !Kim.User.CanWalk);
                 Kim.Send(3, 8, 8);
                 Assert.NotNull(Kim.Next(485, Id + "RL"));
+                Assert.Equal("20", Room.FloorItems[703].ExtraData);
                 Assert.True(Victim.frzShield);
                 Assert.False(Victim.frzFrozen);
                 Assert.True(Kim.User.CanWalk);
