@@ -570,9 +570,9 @@ namespace DorriVo.HabboHotel.Items.Interactors
                     Furni6 = dbClient.ReadInt32("SELECT extra10 FROM wired_items WHERE item_id = '" + Item.Id + "'");
                 }
 
-                // Unlike the other list dialogs, the count of 5 here covers Furni1 to Furni5.
-                // furnisSelected is not sent.
-                if (Furni5 != 0)
+                // Unlike the other list dialogs, the count of 5 here covers Furni1 to Furni5, and
+                // any of them set sends all five, the empty slots as 0. furnisSelected is not sent.
+                if (Furni5 != 0 || Furni4 != 0 || Furni3 != 0 || Furni2 != 0 || Furni1 != 0)
                 {
                     Message = new ServerMessage(651);
                     Message.AppendInt32(0);
@@ -1666,15 +1666,16 @@ namespace DorriVo.HabboHotel.Items.Interactors
                 }
                 else
                 {
-                    // All of furnisSelected and Furni1 to Furni4 are 0. A fixed suffix is used and
-                    // the value chain is not consulted.
+                    // All of furnisSelected and Furni1 to Furni4 are 0. The empty-value suffix pair
+                    // is used and the value chain is not consulted.
                     Message = new ServerMessage(651);
                     Message.AppendInt32(0);
                     Message.AppendInt32(5);
                     Message.AppendInt32(0);
                     Message.AppendInt32(Item.GetBaseItem().SpriteId);
                     Message.AppendInt32((int)Item.Id);
-                    Message.AppendStringWithBreak("HHHIH");
+                    Message.AppendStringWithBreak("HHHHH");
+                    Message.AppendStringWithBreak("HHHHH");
                     Session.SendMessage(Message);
                 }
             }

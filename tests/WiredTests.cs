@@ -12,10 +12,11 @@ namespace DorriVo.Tests
             TestPlayer.Sql("REPLACE INTO rooms (id, owner_id) VALUES (9, 91)");
             TestPlayer.Sql("REPLACE INTO items (id, user_id, room_id, base_item, x, y, extra_data) VALUES (901, 91, 9, 21, 0, 0, ''), " +
                 "(902, 91, 9, 28, 1, 0, ''), (903, 91, 9, 32, 2, 0, ''), (904, 91, 9, 34, 3, 0, ''), (905, 91, 9, 40, 4, 0, ''), " +
-                "(906, 91, 9, 22, 5, 0, ''), (907, 91, 9, 21, 6, 0, '')");
+                "(906, 91, 9, 22, 5, 0, ''), (907, 91, 9, 21, 6, 0, ''), (908, 91, 9, 30, 7, 0, '')");
             TestPlayer.Sql("DELETE FROM wired_items WHERE item_id IN (906, 907)");
             TestPlayer.Sql("REPLACE INTO wired_items (item_id, extra1, extra2, extra3, extra4, extra5, extra6) VALUES " +
-                "(901, NULL, '30', NULL, NULL, NULL, NULL), (902, '1', '7', '0', '0', '9', '0'), (903, NULL, 'hello', NULL, NULL, NULL, NULL), (904, NULL, '4', NULL, NULL, NULL, NULL)");
+                "(901, NULL, '30', NULL, NULL, NULL, NULL), (902, '1', '7', '0', '0', '9', '0'), (903, NULL, 'hello', NULL, NULL, NULL, NULL), (904, NULL, '4', NULL, NULL, NULL, NULL), " +
+                "(908, NULL, NULL, NULL, NULL, '7', '8')");
             using (TestPlayer Ned = new TestPlayer("ned"))
             {
                 Ned.Enter(9);
@@ -30,6 +31,9 @@ namespace DorriVo.Tests
                 Assert.Equal("HQAHZvKXbCHHIPAH\u0002HHIPAH\u0002", Ned.Next(651));
                 Ned.Send(4, 905, 0);
                 Assert.Equal("HQAHXxKYbC", Ned.Next(651));
+                // Move-rotate with two of its five slots set sends all five.
+                Ned.Send(4, 908, 0);
+                Assert.Equal("HQAQASAPBHHHZuKXcCJHHHPAHH\u0002JHHHPAHH\u0002", Ned.Next(651));
 
                 // Items with no settings row yet still open their dialogs, with 0 and "".
                 Ned.Send(4, 906, 0);
