@@ -1,12 +1,6 @@
-using System;
-using System.Data.SqlClient;
-using System.Data.OleDb;
-
 using System.Threading;
 using DorriVo.HabboHotel.Rooms;
 using DorriVo.HabboHotel.GameClients;
-
-using DorriVo.Messages;
 
 namespace DorriVo.HabboHotel.Items.Interactors
 {

@@ -1,10 +1,6 @@
-using System.Data.SqlClient;
-using System.Data.OleDb;
-
 using System.Threading;
 using DorriVo.HabboHotel.Rooms;
 using DorriVo.HabboHotel.GameClients;
-
 using DorriVo.Messages;
 
 namespace DorriVo.HabboHotel.Items.Interactors

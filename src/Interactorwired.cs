@@ -1,9 +1,6 @@
-using System;
 using DorriVo.HabboHotel.GameClients;
-using DorriVo.HabboHotel.Items;
 using DorriVo.Messages;
 using DorriVo.Storage;
-using DorriVo.Util;
 
 namespace DorriVo.HabboHotel.Items.Interactors
 {
