@@ -21,10 +21,9 @@ namespace DorriVo.HabboHotel.Items.Interactors
 
         internal override void OnTrigger(GameClient Session, RoomItem Item, int Request, bool UserHasRights)
         {
-            RoomUser User = null;
             // Looks up the room user of the clicking session by username, so the clicker must be
             // present in this room.
-            User = Item.GetRoom().GetRoomUserByHabbo(Session.GetHabbo().Username);
+            RoomUser User = Item.GetRoom().GetRoomUserByHabbo(Session.GetHabbo().Username);
             // Frozen players, players without a team (0) and clicks outside a running round do
             // nothing.
             if (!User.GetClient().GetHabbo().frzFrozen)
@@ -192,7 +191,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                 // One draw from 1 to 10 is shared by every box on this tile, assuming the upper
                 // bound is exclusive. Values 1 to 4 give the "1000" box, 40 percent of draws, and
                 // each of 5 to 10 gives one of the other six, 10 percent each.
-                int randomWile = WinENV.GetRandomNumber(1, 11);
+                int randomNumber = WinENV.GetRandomNumber(1, 11);
                 foreach (RoomItem item in Item.GetRoom().FloorItems.Values)
                 {
                     if (item.GetBaseItem().Name == "es_box")
@@ -203,31 +202,31 @@ namespace DorriVo.HabboHotel.Items.Interactors
                             // is already open keeps its current contents.
                             if (item.ExtraData == "0" || item.ExtraData == null)
                             {
-                                if (randomWile <= 4)
+                                if (randomNumber <= 4)
                                 {
                                     item.ExtraData = "1000";
                                 }
-                                if (randomWile == 5)
+                                if (randomNumber == 5)
                                 {
                                     item.ExtraData = "2000";
                                 }
-                                if (randomWile == 6)
+                                if (randomNumber == 6)
                                 {
                                     item.ExtraData = "3000";
                                 }
-                                if (randomWile == 7)
+                                if (randomNumber == 7)
                                 {
                                     item.ExtraData = "4000";
                                 }
-                                if (randomWile == 8)
+                                if (randomNumber == 8)
                                 {
                                     item.ExtraData = "5000";
                                 }
-                                if (randomWile == 9)
+                                if (randomNumber == 9)
                                 {
                                     item.ExtraData = "6000";
                                 }
-                                if (randomWile == 10)
+                                if (randomNumber == 10)
                                 {
                                     item.ExtraData = "7000";
                                 }
@@ -532,21 +531,21 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                             int frz3 = 0;
                                             int frz4 = 0;
 
-                                            foreach (RoomUser CripUser in User2.GetRoom().UserList)
+                                            foreach (RoomUser TeamUser in User2.GetRoom().UserList)
                                             {
-                                                if (CripUser.GetClient().GetHabbo().frzTeam == 1)
+                                                if (TeamUser.GetClient().GetHabbo().frzTeam == 1)
                                                 {
                                                     frz1++;
                                                 }
-                                                if (CripUser.GetClient().GetHabbo().frzTeam == 2)
+                                                if (TeamUser.GetClient().GetHabbo().frzTeam == 2)
                                                 {
                                                     frz2++;
                                                 }
-                                                if (CripUser.GetClient().GetHabbo().frzTeam == 3)
+                                                if (TeamUser.GetClient().GetHabbo().frzTeam == 3)
                                                 {
                                                     frz3++;
                                                 }
-                                                if (CripUser.GetClient().GetHabbo().frzTeam == 4)
+                                                if (TeamUser.GetClient().GetHabbo().frzTeam == 4)
                                                 {
                                                     frz4++;
                                                 }
@@ -564,7 +563,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                                 {
                                                     if (frzUser.GetClient().GetHabbo().frzTeam == 1)
                                                     {
-                                                        ServerMessage frzMessage = new ServerMessage(481u);
+                                                        ServerMessage frzMessage = new ServerMessage(481);
                                                         frzMessage.AppendInt32(frzUser.VirtualId);
                                                         Item.GetRoom().SendMessage(frzMessage);
                                                     }
@@ -577,7 +576,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                                 {
                                                     if (frzUser.GetClient().GetHabbo().frzTeam == 2)
                                                     {
-                                                        ServerMessage frzMessage = new ServerMessage(481u);
+                                                        ServerMessage frzMessage = new ServerMessage(481);
                                                         frzMessage.AppendInt32(frzUser.VirtualId);
                                                         Item.GetRoom().SendMessage(frzMessage);
                                                     }
@@ -590,7 +589,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                                 {
                                                     if (frzUser.GetClient().GetHabbo().frzTeam == 3)
                                                     {
-                                                        ServerMessage frzMessage = new ServerMessage(481u);
+                                                        ServerMessage frzMessage = new ServerMessage(481);
                                                         frzMessage.AppendInt32(frzUser.VirtualId);
                                                         Item.GetRoom().SendMessage(frzMessage);
                                                     }
@@ -603,7 +602,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
                                                 {
                                                     if (frzUser.GetClient().GetHabbo().frzTeam == 4)
                                                     {
-                                                        ServerMessage frzMessage = new ServerMessage(481u);
+                                                        ServerMessage frzMessage = new ServerMessage(481);
                                                         frzMessage.AppendInt32(frzUser.VirtualId);
                                                         Item.GetRoom().SendMessage(frzMessage);
                                                     }
