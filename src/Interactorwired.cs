@@ -716,7 +716,7 @@ namespace DorriVo.HabboHotel.Items.Interactors
             {
                 // The text comes from extra2 here, while the says-something trigger reads extra1.
                 // The existence check works the same way: no row gives an empty string.
-                string text = "";
+                string text;
                 using (DatabaseClient dbClient = CaldaRia.GetDatabase().GetClient())
                     text = (dbClient.query_assoc("SELECT extra2 FROM wired_items WHERE item_id = '" + Item.Id + "' LIMIT 1") != null)
                         ? dbClient.query_string("SELECT extra2 FROM wired_items WHERE item_id = '" + Item.Id + "' LIMIT 1") : "";
